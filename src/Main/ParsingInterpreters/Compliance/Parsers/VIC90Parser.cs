@@ -132,13 +132,13 @@ namespace Zentevik.Obtedex.TherapyParsing.ComplianceVIC
         /// <summary>
         /// Validates VIC 90 check sum.
         /// </summary>
-        /// <param name="sixty4BitNumber">64 bit number</param>
+        /// <param name="sixtyFourBitNumber">64 bit number</param>
         /// <returns>(true/false) based on failure or success of operation</returns>
-        private static bool ValidateCheckSum(ulong sixty4BitNumber)
+        private static bool ValidateCheckSum(ulong sixtyFourBitNumber)
         {
             //Setting default status value.
             bool validationStatus = false;
-            byte[] data = BitConverter.GetBytes(sixty4BitNumber);
+            byte[] data = BitConverter.GetBytes(sixtyFourBitNumber);
             byte checkSumByte = 0;
 
             List<byte> binaryData = new List<byte>();
@@ -176,19 +176,19 @@ namespace Zentevik.Obtedex.TherapyParsing.ComplianceVIC
         /// <summary>
         /// Creates VIC 90 code object.
         /// </summary>
-        /// <param name="vicNenetyCode">VIC 90 code</param>
+        /// <param name="vicNinetyCode">VIC 90 code</param>
         /// <returns>Decoded VIC 90 code object</returns>
-        private static ComplianceVIC90RawData CreateVIC90Container(ulong vicNenetyCode)
+        private static ComplianceVIC90RawData CreateVIC90Container(ulong vicNinetyCode)
         {
              ComplianceVIC90RawData complianceVIC90Data = new ComplianceVIC90RawData();
 
-             complianceVIC90Data.AverageCode = Convert.ToBoolean(BitManipulator.GetBitField(vicNenetyCode,47,1));
-             complianceVIC90Data.DayCode = (byte) BitManipulator.GetBitField(vicNenetyCode, 34, 6);
-             complianceVIC90Data.NinetyDayDaysGreaterThanFour = (byte)BitManipulator.GetBitField(vicNenetyCode, 27, 7);
-             complianceVIC90Data.BestThirtyDayIndex = (byte)BitManipulator.GetBitField(vicNenetyCode, 20, 7);
-             complianceVIC90Data.BestThirtyDayDaysGreaterThanFour = (byte)BitManipulator.GetBitField(vicNenetyCode, 15, 5);
-             complianceVIC90Data.NinetyDayDaysGreaterThanZero = (byte)BitManipulator.GetBitField(vicNenetyCode, 8, 7);
-             complianceVIC90Data.AverageTherapyHours = BitManipulator.GetBitField(vicNenetyCode, 0, 8) / 10.0;
+             complianceVIC90Data.AverageCode = Convert.ToBoolean(BitManipulator.GetBitField(vicNinetyCode,47,1));
+             complianceVIC90Data.DayCode = (byte) BitManipulator.GetBitField(vicNinetyCode, 34, 6);
+             complianceVIC90Data.NinetyDayDaysGreaterThanFour = (byte)BitManipulator.GetBitField(vicNinetyCode, 27, 7);
+             complianceVIC90Data.BestThirtyDayIndex = (byte)BitManipulator.GetBitField(vicNinetyCode, 20, 7);
+             complianceVIC90Data.BestThirtyDayDaysGreaterThanFour = (byte)BitManipulator.GetBitField(vicNinetyCode, 15, 5);
+             complianceVIC90Data.NinetyDayDaysGreaterThanZero = (byte)BitManipulator.GetBitField(vicNinetyCode, 8, 7);
+             complianceVIC90Data.AverageTherapyHours = BitManipulator.GetBitField(vicNinetyCode, 0, 8) / 10.0;
 
              return complianceVIC90Data;
         }

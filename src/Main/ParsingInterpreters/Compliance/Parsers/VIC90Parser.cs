@@ -108,11 +108,11 @@ namespace Zentevik.Obtedex.TherapyParsing.ComplianceVIC
             //Initialize 64 bit number
             sixtyFourBitResult = 0;
 
-            uint vc = (uint)((firstSevenDigits * 389 + 345) / 691);
-            uint lhs = (uint)((vc * 691 + 194) / 389);
+            uint vc = (firstSevenDigits * 389 + 345) / 691;
+            uint lhs = (vc * 691 + 194) / 389;
             if (lhs == firstSevenDigits)
             {
-                sixtyFourBitResult = (vc * (ulong)100000000 + (ulong)lastEightDigits);
+                sixtyFourBitResult = vc * 100000000UL + lastEightDigits;
                 if (BitManipulator.IsBitSet(sixtyFourBitResult, 48))
                 {
                     sixtyFourBitResult = BitManipulator.ClearBit(sixtyFourBitResult, 48);
@@ -164,7 +164,7 @@ namespace Zentevik.Obtedex.TherapyParsing.ComplianceVIC
 
             byte CK_A;
             byte CK_B;
-            Checksum.ComputeFletchersCheckSum(binaryData, (byte)85, out CK_A, out CK_B);
+            Checksum.ComputeFletchersCheckSum(binaryData, 85, out CK_A, out CK_B);
             if (CK_B == checkSumByte)
             {
                 validationStatus = true;
